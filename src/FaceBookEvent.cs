@@ -245,7 +245,7 @@ public class FaceBookEvent : MonoBehaviour
 
     public void PostScore(int score)
     {
-        if (FBLogin.HavePublishActions)
+        if (HavePublishActions)
         {
             var query = new Dictionary<string, string>();
             query["score"] = score.ToString();
@@ -264,7 +264,7 @@ public class FaceBookEvent : MonoBehaviour
             {
                 FBLogin.PromptForPublish(() =>
                 {
-                    if (FBLogin.HavePublishActions)
+                    if (HavePublishActions)
                     {
                         // Make the request once the user is in
                         PostScore(score);
