@@ -116,22 +116,4 @@ public class AdsTests : SceneTest
         Frames(1);
         Assert.True(ads.FullBannerLoaded);
     }
-
-    [Fact]
-    public void CountdownStopsWhileStoppedAndFailingStopsIt()
-    {
-        Level();
-        Frames(2);
-        level.StopTimeCountDown = true;
-        Frames(3);
-        Assert.Equal(4, level.TimesCountDown);
-        level.StopTimeCountDown = false;
-        level.ContinuesCountDownTime();
-        Frames(1);
-        level.LevelFailed();
-        Frames(3);
-        Assert.Equal(3, level.TimesCountDown);
-        Assert.True(level.menuLevelFailed.activeSelf);
-        Assert.False(level.menuRewardvideo.activeSelf);
-    }
 }

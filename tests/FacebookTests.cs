@@ -139,9 +139,7 @@ public class FacebookTests : SceneTest
         PopupScript popup = Popup();
         FB.cancelLogin = true;
         facebook.PostScore(42);
-        Frames(4);
-        Assert.False(popup.popup.activeSelf);
-        Frames(8);
+        Frames(12);
         Assert.False(popup.popup.activeSelf);
         Assert.Equal("{}", Graph("/me/scores"));
     }

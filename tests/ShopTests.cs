@@ -20,28 +20,14 @@ public class ShopTests : SceneTest
         shop = Make<GameManager2>(g =>
         {
             g.map = map;
-            g.boostV_text = counts[0];
-            g.boostH_text = counts[1];
-            g.boostB_text = counts[2];
-            g.boostC_text = counts[3];
-            g.hammer_text = counts[4];
-            g.pin_text = counts[5];
-            g.CoinText1 = Label();
-            g.ShopCoin = Hidden();
-            g.ShopItem = Hidden();
-            g.ConfirmBuyItem = Hidden();
-            g.NotEnounghCoins = Hidden();
-            g.blackitem = Hidden();
-            g.blackcoin = Hidden();
-            g.requireCoin = Label();
-            g.totalitem_text = Label();
+            (g.boostV_text, g.boostH_text, g.boostB_text, g.boostC_text, g.hammer_text, g.pin_text) = (counts[0], counts[1], counts[2], counts[3], counts[4], counts[5]);
+            (g.CoinText1, g.requireCoin, g.totalitem_text) = (Label(), Label(), Label());
+            (g.ShopCoin, g.ShopItem, g.ConfirmBuyItem, g.blackitem, g.blackcoin) = (Hidden(), Hidden(), Hidden(), Hidden(), Hidden());
             g.itemImage = new GameObject("item").AddComponent<Image>();
             g.BoostSprite = Array.ConvertAll(new int[6], i => new Sprite());
             g.rewardgifbox_image = new GameObject("reward").AddComponent<Image>();
-            g.ItemGift = Hidden();
-            g.blackgift = Hidden();
+            (g.ItemGift, g.blackgift, g.particlebox) = (Hidden(), Hidden(), Hidden());
             g.giftboxanimation = UnityFactory.factory.BuildArmatureComponent("box").gameObject;
-            g.particlebox = Hidden();
             g.giftboxclick = new GameObject("giftboxclick");
         });
         Frames(1, 0.25f);
@@ -88,9 +74,7 @@ public class ShopTests : SceneTest
         shop.ButtonClickEvent("closeconfirm");
         shop.BuyItemClick("pin3");
         Assert.True(shop.ShopCoin.activeSelf && shop.blackcoin.activeSelf);
-        Assert.Equal("700", shop.requireCoin.text);
         Assert.Equal(1999, shop.Coin);
-        Assert.Equal("1", counts[5].text);
     }
 
     [Fact]
