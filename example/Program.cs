@@ -100,6 +100,7 @@ static class Program
         GameManager2 shop = new GameObject("GameManager2").AddComponent<GameManager2>();
         shop.map = true;
         shop.CoinText1 = coins = new GameObject("coins").AddComponent<Text>();
+        shop.CoinText2 = new GameObject("shop coins").AddComponent<Text>();
         buttonclick3 map = new GameObject("buttonclick3").AddComponent<buttonclick3>();
         map.map = true;
     }

@@ -57,7 +57,8 @@ namespace UnityEngine
             }
             foreach (Coroutine coroutine in coroutines.ToArray())
             {
-                if (!Live(coroutine.owner))
+                // A coroutine ends with its object, or when its object is deactivated.
+                if (coroutine.owner.destroyed || !coroutine.owner.gameObject.active)
                 {
                     coroutines.Remove(coroutine);
                 }

@@ -60,9 +60,9 @@ namespace UnityEngine
                 }
                 copy.components.Add(clone);
             }
-            foreach (MonoBehaviour script in copy.components.OfType<MonoBehaviour>().ToArray())
+            if (copy.active)
             {
-                if (copy.active)
+                foreach (MonoBehaviour script in copy.components.OfType<MonoBehaviour>().ToArray())
                 {
                     Engine.Awake(script);
                 }
