@@ -157,12 +157,13 @@ public class FaceBookEvent : MonoBehaviour
 
             bool issavegame = true;
             int count = 1;
+            int score = 0;
 
             // PlayerPrefs.GetInt returns 0 for a missing key, so the loop stops at the first level
             // without an activelevel flag, after that level's totalstar has been read.
             while (issavegame)
             {
-                query["score"] = PlayerPrefs.GetInt("totalstar" + count).ToString();
+                score += PlayerPrefs.GetInt("totalstar" + count);
 
 
                 if (PlayerPrefs.GetInt("activelevel" + count) == 0)
@@ -171,6 +172,7 @@ public class FaceBookEvent : MonoBehaviour
                 }
                 count++;
             }
+            query["score"] = score.ToString();
 
 
             FB.API("/me/scores", HttpMethod.POST, result =>
@@ -206,13 +208,13 @@ public class FaceBookEvent : MonoBehaviour
             // Restored levels are numbered from 1 in the order the entries come back, the same key
             // scheme PushSaveGame reads.
             int count = 1;
-            var dict = (Dictionary<string, string>)Json.Deserialize(result.RawResult);
+            var dict = (Dictionary<string, object>)Json.Deserialize(result.RawResult);
 
-            foreach (KeyValuePair<string, string> entry in dict)
+            foreach (KeyValuePair<string, object> entry in dict)
             {
 
                 PlayerPrefs.SetInt("activelevel" + count, 1);
-                PlayerPrefs.SetInt("totalstar" + count, int.Parse(entry.Key));
+                PlayerPrefs.SetInt("totalstar" + count, int.Parse(entry.Value.ToString()));
 
        
                 count++;

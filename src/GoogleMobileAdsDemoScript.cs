@@ -22,9 +22,9 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	private LevelManager _levelmanager;
 
 	/// <summary>
-	/// Requested_RewardVideo is set once a load is requested and never cleared. loadingVideo stops
-	/// a second loading coroutine from starting, and stopthreatLoadVideo tells a running one to
-	/// quit.
+	/// Requested_RewardVideo is set when a load is requested and cleared when the video closes or
+	/// fails to load. loadingVideo stops a second loading coroutine from starting, and
+	/// stopthreatLoadVideo tells a running one to quit.
 	/// </summary>
 	bool Requested_RewardVideo;
 	bool loadingVideo;
@@ -167,8 +167,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
 		if (!stopthreatLoadVideo) {
 			
-			// loadingVideo stays true after the video is shown, so later "watch" or "retry_video"
-			// clicks do not start another loading coroutine.
+			loadingVideo = false;
 			_levelmanager.menuLoadingVideo.SetActive (false);
 			ShowRewardBasedVideo ();
 		}
@@ -180,8 +179,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		if (buttoneventname == "watch") {
 			
 				GameManager.isadding = true;
-				// This is true once a load was requested, even if the load failed, so the loading
-				// menu can wait with no video to show.
+				// This is true from a load request until the video closes or fails to load.
 				if (Requested_RewardVideo) {
 					stopthreatLoadVideo = false;
 					if (!loadingVideo) {
@@ -225,8 +223,8 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	public void Update ()
 	{
 		
-		// The rewarded video is requested at most once per run, and only after the 10-second delay
-		// and with the network reachable.
+		// The rewarded video is requested only after the 10-second delay and with the network
+		// reachable, and again after each close or failed load.
 		if (startcheckvideo && !Requested_RewardVideo) {
 
 			if (Application.internetReachability != NetworkReachability.NotReachable) {
@@ -402,6 +400,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	public void HandleInterstitialClosed(object sender, EventArgs args)
 	{
 		FullBannerLoaded = false;
+		interstitial.Destroy();
 		Requested_Interstitial = false;
 		print("HandleInterstitialClosed event received");
 	}
@@ -451,6 +450,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
 	public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
+		Requested_RewardVideo = false;
 		print("HandleRewardBasedVideoFailedToLoad event received with message: " + args.Message);
 	}
 
@@ -489,12 +489,12 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		_levelmanager.HideMenu (_levelmanager.menuRewardvideo);
 		_levelmanager.HideMenu (_levelmanager.menuLoadingVideo);
 		_levelmanager.HideMenu (_levelmanager.menuNoConection);
-		// watchtoendvideo is never reset here, so after one completed video, later closes without
-		// a reward do not fail the level.
 		if (!watchtoendvideo) {
 			_levelmanager.LevelFailed ();
 			GameManager.isadding = true;
 		} 
+		watchtoendvideo = false;
+		Requested_RewardVideo = false;
 	}
 
 	void RewardedVideo ()

@@ -22,15 +22,15 @@ public class JsonParse : MonoBehaviour
         startreload = true;
         WWW feed = new WWW(url);
         yield return feed;
-        var app = string.IsNullOrEmpty(feed.error) ? Json.Deserialize(feed.text) as Dictionary<string, string> : null;
+        var app = string.IsNullOrEmpty(feed.error) ? Json.Deserialize(feed.text) as Dictionary<string, object> : null;
         if (app == null || !app.ContainsKey("package_name"))
         {
             nonewapp = true;
             startreload = false;
             yield break;
         }
-        package_name = app["package_name"];
-        WWW image = new WWW(app["image"]);
+        package_name = app["package_name"] as string;
+        WWW image = new WWW(app["image"] as string);
         yield return image;
         if (string.IsNullOrEmpty(image.error))
         {

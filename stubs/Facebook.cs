@@ -159,7 +159,8 @@ namespace Facebook.MiniJSON
     public static class Json
     {
         /// <summary>
-        /// A JSON object of plain values comes back as a Dictionary of strings; anything else, or
+        /// A JSON object comes back as a Dictionary of string to object, an array as a List of
+        /// objects, a string as a string, a whole number as a long, another number as a double;
         /// text that is not JSON, as null.
         /// </summary>
         public static object Deserialize(string json)
@@ -167,20 +168,31 @@ namespace Facebook.MiniJSON
             try
             {
                 using JsonDocument document = JsonDocument.Parse(json);
-                if (document.RootElement.ValueKind != JsonValueKind.Object)
-                {
-                    return null;
-                }
-                Dictionary<string, string> values = new Dictionary<string, string>();
-                foreach (JsonProperty property in document.RootElement.EnumerateObject())
-                {
-                    values[property.Name] = property.Value.ValueKind == JsonValueKind.String ? property.Value.GetString() : property.Value.GetRawText();
-                }
-                return values;
+                return Value(document.RootElement);
             }
             catch (JsonException)
             {
                 return null;
+            }
+        }
+
+        static object Value(JsonElement element)
+        {
+            switch (element.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    return element.EnumerateObject().ToDictionary(property => property.Name, property => Value(property.Value));
+                case JsonValueKind.Array:
+                    return element.EnumerateArray().Select(Value).ToList();
+                case JsonValueKind.String:
+                    return element.GetString();
+                case JsonValueKind.Number:
+                    return element.TryGetInt64(out long whole) ? whole : element.GetDouble();
+                case JsonValueKind.True:
+                case JsonValueKind.False:
+                    return element.GetBoolean();
+                default:
+                    return null;
             }
         }
     }

@@ -84,6 +84,16 @@ namespace GoogleMobileAds.Api
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Releases the ad: it is no longer loaded and calls none of its handlers.
+        /// </summary>
+        public void Destroy()
+        {
+            loaded = false;
+            OnAdLoaded = OnAdOpening = OnAdClosed = OnAdLeavingApplication = null;
+            OnAdFailedToLoad = null;
+        }
+
         protected virtual void Play()
         {
         }

@@ -38,6 +38,9 @@ public class AdsTests : SceneTest
         Assert.False(level.menuLoadingVideo.activeSelf || level.menuLevelFailed.activeSelf || GameManager.isadding);
         Frames(1);
         Assert.Equal(19, level.TimesCountDown);
+        RewardBasedVideoAd.closedBeforeEnd = true;
+        ads.AdsClickEvent("watch");
+        Assert.True(level.menuLevelFailed.activeSelf);
     }
 
     [Fact]

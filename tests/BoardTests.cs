@@ -84,6 +84,7 @@ public class BoardTests : SceneTest
         Assert.Equal(180, second.transform.eulerAngles.z, 2);
         Assert.Equal(0, last.RotateValue);
         Assert.Equal(0, last.transform.eulerAngles.z, 2);
+        Assert.Equal(90, new PuzzleData(new GameObject(), 0, 0, 1).puzzlegameobject.transform.eulerAngles.z, 2);
     }
 
     [Fact]

@@ -80,20 +80,21 @@ public class FacebookTests : SceneTest
 
         PlayerPrefs.SetInt("activelevel1", 1);
         PlayerPrefs.SetInt("totalstar1", 3);
+        PlayerPrefs.SetInt("totalstar2", 2);
         facebook.PushScore();
         facebook.PushSaveGame();
         Assert.Equal("{\"level\":\"5768\"}", Graph("/me/fruit"));
-        Assert.Equal("{\"score\":\"0\"}", Graph("/me/scores"));
+        Assert.Equal("{\"score\":\"5\"}", Graph("/me/scores"));
     }
 
     [Fact]
     public void SaveGameRestoresLevelsInOrder()
     {
         LogIn();
-        Graph("/me/fruitburst", new Dictionary<string, string> { ["3"] = "a", ["2"] = "b" });
+        Graph("/me/fruitburst", new Dictionary<string, string> { ["a"] = "3", ["b"] = "2" });
         facebook.GetSaveGame();
         Assert.Equal(new[] { 1, 3, 1, 2, 0 }, new[] { PlayerPrefs.GetInt("activelevel1"), PlayerPrefs.GetInt("totalstar1"), PlayerPrefs.GetInt("activelevel2"), PlayerPrefs.GetInt("totalstar2"), PlayerPrefs.GetInt("activelevel3") });
-        Assert.Equal("{\"3\":\"a\",\"2\":\"b\"}", facebook.debuglogtext.text);
+        Assert.Equal("{\"a\":\"3\",\"b\":\"2\"}", facebook.debuglogtext.text);
     }
 
     [Fact]
