@@ -128,17 +128,6 @@ namespace UnityEngine
             return AngleAxis(y, new Vector3(0, 1, 0)) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, Vector3.forward);
         }
 
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            float length = forward.magnitude;
-            if (length == 0)
-            {
-                Debug.Log("Look rotation viewing vector is zero");
-                return identity;
-            }
-            return Euler(-MathF.Asin(forward.y / length) * Mathf.Rad2Deg, MathF.Atan2(forward.x, forward.z) * Mathf.Rad2Deg, 0);
-        }
-
         public Vector3 eulerAngles
         {
             get
