@@ -24,12 +24,12 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	/// <summary>
 	/// Requested_RewardVideo is set when a load is requested and cleared when the video closes or
 	/// fails to load. loadingVideo stops a second loading coroutine from starting, and
-	/// stopthreatLoadVideo tells a running one to quit.
+	/// stopthreadLoadVideo tells a running one to quit.
 	/// </summary>
 	bool Requested_RewardVideo;
 	bool loadingVideo;
 	bool watchtoendvideo;
-	bool stopthreatLoadVideo;
+	bool stopthreadLoadVideo;
 	bool Requested_Interstitial;
 	bool startcheckvideo;
 	bool reinstancevideo;
@@ -159,13 +159,13 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		_levelmanager.ShowMenu (_levelmanager.menuLoadingVideo);
 
 		// If loading never finishes, this loop runs until "closemenu_loading" sets
-		// stopthreatLoadVideo.
-		while (!stopthreatLoadVideo && !rewardBasedVideo.IsLoaded ()) {
+		// stopthreadLoadVideo.
+		while (!stopthreadLoadVideo && !rewardBasedVideo.IsLoaded ()) {
 			// Wait a frame and try again.
 			yield return null;
 		}
 
-		if (!stopthreatLoadVideo) {
+		if (!stopthreadLoadVideo) {
 			
 			loadingVideo = false;
 			_levelmanager.menuLoadingVideo.SetActive (false);
@@ -181,7 +181,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 				GameManager.isadding = true;
 				// This is true from a load request until the video closes or fails to load.
 				if (Requested_RewardVideo) {
-					stopthreatLoadVideo = false;
+					stopthreadLoadVideo = false;
 					if (!loadingVideo) {
 						loadingVideo = true;
 						StartCoroutine (LoadingRewardVideo ());
@@ -202,13 +202,13 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 			_levelmanager.ShowMenu (_levelmanager.menuRewardvideo);
 		} else if (buttoneventname == "closemenu_loading") {
 			loadingVideo = false;
-			stopthreatLoadVideo = true;
+			stopthreadLoadVideo = true;
 			_levelmanager.HideMenu (_levelmanager.menuLoadingVideo);
 			_levelmanager.ShowMenu (_levelmanager.menuRewardvideo);
 		} else if (buttoneventname == "retry_video") {
 			if (Requested_RewardVideo) {
 				_levelmanager.menuNoConection.SetActive (false);
-				stopthreatLoadVideo = false;
+				stopthreadLoadVideo = false;
 				//watch video
 				if (!loadingVideo) {
 					loadingVideo = true;
@@ -309,7 +309,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		// Called when an ad request has successfully loaded.
 		this.nativeExpressAdView.OnAdLoaded += HandleNativeExpressAdLoaded;
 		// Called when an ad request failed to load.
-		this.nativeExpressAdView.OnAdFailedToLoad += HandleNativeExpresseAdFailedToLoad;
+		this.nativeExpressAdView.OnAdFailedToLoad += HandleNativeExpressAdFailedToLoad;
 		// Called when an ad is clicked.
 		this.nativeExpressAdView.OnAdOpening += HandleNativeExpressAdOpened;
 		// Called when the user returned from the app after an ad click.
@@ -419,7 +419,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		print("HandleNativeExpressAdAdLoaded event received");
 	}
 
-	public void HandleNativeExpresseAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
+	public void HandleNativeExpressAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
 		print("HandleNativeExpressAdFailedToReceiveAd event received with message: " + args.Message);
 	}

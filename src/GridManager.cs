@@ -32,7 +32,7 @@ public class GridManager : MonoBehaviour
         puzzlesrotating++;
     }
 
-    public void ReportPuzzleStoptRotate()
+    public void ReportPuzzleStopRotate()
     {
         puzzlesrotating--;
     }

@@ -28,9 +28,9 @@ public class PuzzleData : MonoBehaviour {
 
     public void PuzzleRotate()
     {       
-        StartCoroutine(TheatRotatePuzzle());
+        StartCoroutine(ThreadRotatePuzzle());
     }
-    IEnumerator TheatRotatePuzzle()
+    IEnumerator ThreadRotatePuzzle()
     {     
         _grimanager.ReportPuzzleStartRotate();
         float totalanglerotated = 0;
@@ -52,7 +52,7 @@ public class PuzzleData : MonoBehaviour {
             RotateValue++;
         }
         isrotating = false;    
-        _grimanager.ReportPuzzleStoptRotate();
+        _grimanager.ReportPuzzleStopRotate();
         yield return null;
     }
 }
