@@ -577,13 +577,11 @@ public class GameManager2 : MonoBehaviour
 	{
 		// Map scenes skip the boost counts and load only coins.
 		if (!map) {
-			int bonus;
 			// On first run the missing key reads as 0, so four boosts are set to 3 and the flag is
 			// saved so the grant happens only once. Hammer and pin use their own flag and get 1
 			// each.
 			if (PlayerPrefs.GetInt ("bonusboost") == 0) {
-				bonus = 3;
-				BoostColor = BoostBom = BoostVertical = BoostHorizontal = bonus;
+				BoostColor = BoostBom = BoostVertical = BoostHorizontal = 3;
 				PlayerPrefs.SetInt ("bonusboost", 1);
 
 			} else {
@@ -593,8 +591,7 @@ public class GameManager2 : MonoBehaviour
 				BoostColor = PlayerPrefs.GetInt ("boostC");
 			}
 			if (PlayerPrefs.GetInt ("bonuspin") == 0) {
-				bonus = 1;
-				Hammer = Pin = bonus;
+				Hammer = Pin = 1;
 				PlayerPrefs.SetInt ("bonuspin", 1);
 			} else {
 				Pin = PlayerPrefs.GetInt ("boostPin");
