@@ -37,8 +37,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     /// <summary>
@@ -149,7 +147,7 @@ namespace GoogleMobileAds.Api
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             if (!closedBeforeEnd)
             {
-                OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+                OnAdRewarded?.Invoke(this, new Reward());
             }
         }
     }

@@ -84,7 +84,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs = null)
         {
-            products.all.Add(new Product { definition = new ProductDefinition { id = id, type = type }, availableToPurchase = true });
+            products.all.Add(new Product { definition = new ProductDefinition { id = id }, availableToPurchase = true });
             return this;
         }
     }
@@ -92,7 +92,6 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; internal set; }
-        public ProductType type { get; internal set; }
     }
 
     public class Product
